@@ -1,0 +1,19 @@
+using UnityEngine;
+
+
+public class CBMessages : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+
+
+    /// <summary>
+    /// Called for interstitial ads; does nothing yet.
+    /// </summary>
+    public void showInterstitial() {
+
+    }
+	
+}
