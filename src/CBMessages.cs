@@ -10,10 +10,10 @@ public class CBMessages : MonoBehaviour {
 
 
     /// <summary>
-    /// Called for interstitial ads; does nothing yet.
+    /// Called for interstitial ads; shows one through the ad service.
     /// </summary>
     public void showInterstitial() {
-
+        InterstitialAds.Show();
     }
 	
 }

@@ -85,7 +85,7 @@ public class FBLoginButton : MonoBehaviour
 			return;
 		}
 		Debug.Log(GlobalVariables.mMenuState+" fb : "+Facebook.Unity.FB.IsLoggedIn);
-		if(Application.loadedLevelName=="MenuScene"&& GlobalVariables.mMenuState!=GlobalVariables.MenuState.Normal)
+		if(Application.loadedLevelName=="MenuScene"&& GlobalVariables.mMenuState!=eMENU_STATE.Menu)
 		{
 			return;
 		}
@@ -221,10 +221,10 @@ public class FBLoginButton : MonoBehaviour
 				}
 			}
 			// Once logged in, the button hides itself unless ShouldBeActive is set. The exception
-			// is in "Menu" when RefBtn has entries.
+			// is in "MenuScene" when RefBtn has entries.
 			if(gameObject.activeInHierarchy&&!ShouldBeActive)
 			{
-				if(RefBtn.Length>0 && Application.loadedLevelName == "Menu")
+				if(RefBtn.Length>0 && Application.loadedLevelName == "MenuScene")
 				{
 					
 				}

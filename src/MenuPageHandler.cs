@@ -455,8 +455,8 @@ public class MenuPageHandler : MonoBehaviour
                 else if (_btnName == "Exit")
                 {
                     Debug.Log("exit");
+                    OnExitClick();
                 }
-                OnExitClick();
                 break;
         }
     }

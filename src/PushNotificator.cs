@@ -114,7 +114,7 @@ public class PushNotificator : MonoBehaviour {
 	}
 
 	public static void ClearLocalNotifications() {
-	
+		Phone.CancelAllNotifications();
 	}
 	
 	public static void ShowwklylNotification(int seconds) {
@@ -130,7 +130,8 @@ public class PushNotificator : MonoBehaviour {
 			wklyNotificationID = PlayerPrefs.GetInt("wklyNotificationID");
 		}
 		
-		PlayerPrefs.GetInt("wklyNotificationID", wklyNotificationID);
+		Phone.ScheduleNotification(wklyNotificationID, seconds, localNotifList[rnd]);
+		PlayerPrefs.SetInt("wklyNotificationID", ++wklyNotificationID);
 	}
   
 }
