@@ -230,7 +230,9 @@ public static class Host
             var field = type.GetField(memberName, Members);
             var property = type.GetProperty(memberName, Members);
             if (field == null && property == null) throw new ArgumentException("No " + memberName + " on " + typeName + " taking " + args.Length + " argument(s)");
-            Console.WriteLine(target + " = " + (field != null ? field.GetValue(field.IsStatic ? null : live) : property.GetValue(live)));
+            var value = field != null ? field.GetValue(field.IsStatic ? null : live) : property.GetValue(live);
+            Console.WriteLine(target + " = " + (value is System.Collections.IEnumerable items && !(value is string)
+                ? string.Join(", ", items.Cast<object>()) : value));
             return;
         }
         if (!method.IsStatic && live == null) throw new ArgumentException("No live " + typeName);

@@ -39,7 +39,8 @@ public class languageSetup : MonoBehaviour
 	public string getTxtFromXml(string key)
 	{
 		string text = getTxt(key, CurrentlangIndex);
-		return CurrentlangIndex == 11 ? ArabicFixer.Fix(text) : text;
+		// Arabic is fixed a line at a time; "_" marks a line break for setLanguageText.
+		return CurrentlangIndex == 11 ? ArabicFixer.Fix(text.Replace('_', '\n')).Replace('\n', '_') : text;
 	}
 
 	public string getEnglishTxtFromXml(string key)

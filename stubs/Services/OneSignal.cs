@@ -17,7 +17,7 @@ public static class OneSignal
     public static void EnableInAppAlertNotification(bool enable) { InAppAlerts = enable; }
 
     /// <summary>Host-side: a push arrives; data is "key=value" pairs joined by '&amp;', none when empty.</summary>
-    public static void Deliver(string message, string data, bool isActive)
+    public static void Deliver(string message, bool isActive, string data = null)
     {
         var additionalData = string.IsNullOrEmpty(data) ? null
             : data.Split('&').Select(p => p.Split('=')).ToDictionary(p => p[0], p => (object)p[1]);
