@@ -76,7 +76,7 @@ public static class Host
         Add<FixGUITextCS>(hint).text = "اضغط للعب";
         var example = Child(page, "ArabicExample");
         example.AddComponent<Text>();
-        Add<SetArabicTextExample>(example).text = "مرحبا";
+        Add<SetArabicTextExample>(example).text = "مَرحبا 3";
 
         var exitImage = Add<ExitPageImage>(Child(menu._ExitPopUp.gameObject, "MoreGamesImage"));
         exitImage.gameObject.AddComponent<Image>();
