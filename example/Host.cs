@@ -208,9 +208,14 @@ public static class Host
             else if (words[0] == "prefs") foreach (var p in PlayerPrefs.Entries) Console.WriteLine(p.Key + " = " + p.Value);
             else Call(words[0], words.Skip(1).ToArray());
         }
+        catch (TargetInvocationException e)
+        {
+            EngineHost.Errors.Add(e.InnerException);
+            Console.WriteLine("ERROR: " + e.InnerException.Message);
+        }
         catch (Exception e)
         {
-            Console.WriteLine("ERROR: " + (e is TargetInvocationException ? e.InnerException : e).Message);
+            Console.WriteLine("ERROR: " + e.Message);
         }
     }
 

@@ -77,7 +77,8 @@ public class ExternalInterfaceHandler : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Grants a paid product: coins for a pack, the unlocks for an unlock-all, no ads for RemoveAds.
+	/// Grants a paid product: coins for a pack, the unlocks for an unlock-all, no ads for RemoveAds;
+	/// the shop then marks what is bought.
 	/// </summary>
 	void OnPurchaseAnswered(eBUTTON_CALL_STATE _state, bool paid, CallBack _callBack)
 	{
@@ -108,6 +109,10 @@ public class ExternalInterfaceHandler : MonoBehaviour
 				TrainSelectionHandler.Instance.UpdateCoins();
 			}
 			break;
+		}
+		foreach (ButtonVisibilityForShopAndChangeText shop in FindObjectsOfType(typeof(ButtonVisibilityForShopAndChangeText)))
+		{
+			shop.OnActionCompletedToHideButtons();
 		}
 		Answer(_callBack, _state, sInApp_Transcation_Complete);
 	}

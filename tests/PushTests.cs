@@ -8,7 +8,7 @@ public class PushTests
     public void PushGivesCoinsAndUnlocksATrain()
     {
         Game.Start();
-        string output = Game.Run("OneSignal.Deliver bonus false coins=500&train=3");
+        string output = Game.Run("wait 0.1\nOneSignal.Deliver bonus false coins=500&train=3");
 
         Assert.Equal(500, PlayerPrefs.GetInt(GlobalVariables.sTotalCoinsAvaliable));
         Assert.Equal("10010000000000000000", PlayerPrefs.GetString(GlobalVariables.sTrainsUnlockedString));
@@ -19,7 +19,7 @@ public class PushTests
     public void OutOfRangeTrainActiveNotificationAndNoDataGiveNothing()
     {
         Game.Start();
-        Game.Run("OneSignal.Deliver bonus false train=20\nOneSignal.Deliver bonus true coins=500\nOneSignal.Deliver bonus false");
+        Game.Run("wait 0.1\nOneSignal.Deliver bonus false train=20\nOneSignal.Deliver bonus true coins=500\nOneSignal.Deliver bonus false");
 
         Assert.Equal("10000000000000000000", PlayerPrefs.GetString(GlobalVariables.sTrainsUnlockedString));
         Assert.False(PlayerPrefs.HasKey(GlobalVariables.sTotalCoinsAvaliable));
