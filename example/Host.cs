@@ -1,6 +1,7 @@
 // The host: does Unity's part for the game's scripts on the engine stand-in. It builds the kept
 // managers once, registers a builder for each scene, loads MenuScene, then reads commands:
-//   Type.Method [args]  calls that method on the live component of that type, or the static method
+//   Type.Method [args]  calls that public method (or engine message) on the live component of that
+//                       type, or that public static method of the game or a service
 //   Type.Member         prints that field or property
 //   wait N              runs N seconds of frames
 //   show                prints the visible objects with their texts, images and buttons
@@ -16,6 +17,7 @@ using Object = UnityEngine.Object;
 public static class Host
 {
     const BindingFlags Members = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+    static readonly string[] EngineMessages = { "OnMouseDown", "OnApplicationPause" };
 
     public static void Main()
     {
@@ -228,7 +230,10 @@ public static class Host
             ?? throw new ArgumentException("Unknown type " + typeName);
         object live = typeof(Component).IsAssignableFrom(type) ? Object.FindObjectsOfType(type).FirstOrDefault() : null;
 
-        var method = type.GetMethods(Members).FirstOrDefault(m => m.Name == memberName && (!m.IsStatic || m.IsPublic)
+        // What Unity or a service could call: a public method (a click), a message the engine sends, or a
+        // public static outside the engine (a service's message). PlayerPrefs and private methods stay out of reach.
+        var method = type.GetMethods(Members).FirstOrDefault(m => m.Name == memberName
+            && (m.IsStatic ? m.IsPublic && type.Namespace != "UnityEngine" : m.IsPublic || EngineMessages.Contains(m.Name))
             && m.GetParameters().Count(p => !p.IsOptional) <= args.Length && args.Length <= m.GetParameters().Length);
         if (method == null)
         {

@@ -104,6 +104,23 @@ public class TrainSelectionTests
     }
 
     [Fact]
+    public void UnlockAllBoughtInTheMenuIsWrittenOutByTheTrainScreen()
+    {
+        Game.Start();
+        InAppBilling.AnswerPaidForTests(true);
+        Game.Run("wait 4\nMenuPageHandler.OnButtonClick Store\nwait 1.5\nMenuPageHandler.OnButtonClick UnlockAllLevelsAndTrains");
+
+        Assert.Equal(GlobalVariables.iTotalLevels, PlayerPrefs.GetInt(GlobalVariables.sTotalUnlockedLevels));
+        Assert.False(StorePage.instance.BuyBtns[9].GetComponent<Button>().interactable);
+        Assert.False(PlayerPrefs.HasKey(GlobalVariables.sTrainsUnlockedString));
+
+        Game.Run("MenuPageHandler.OnButtonClick Close\nwait 1.5");
+        ToTrainSelection();
+        Assert.Equal("11111111111111111111", PlayerPrefs.GetString(GlobalVariables.sTrainsUnlockedString));
+        Assert.Contains(eACHIEVEMENTSTAG.Unlock_AllTrains.ToString(), PlayGameServices.UnlockedAchievements);
+    }
+
+    [Fact]
     public void ShopOpensTheStorePageAndCloseReturnsToTheTrains()
     {
         Game.StartOnTrainSelection();
