@@ -10,7 +10,6 @@ public class TrainSelectionCamera : MonoBehaviour
 
 	public void ChangeTrainCamera(Transform position, Transform target)
 	{
-		iTween.MoveTo(gameObject, iTween.Hash("position", position, "time", 1f, "easetype", iTween.EaseType.easeInOutQuart));
 		transform.position = position.position;
 		transform.LookAt(target);
 	}

@@ -25,6 +25,13 @@ public class MenuTests
         return Game.Run("PlayGameServices.StoreSnapshot cloud " + data + "\n" + Click + "savegame\nGPGManager.PickSnapshot cloud");
     }
 
+    static void AssertCounters(int levels, int coins, int trains)
+    {
+        Assert.Equal(levels, PlayerPrefs.GetInt(GlobalVariables.sTotalUnlockedLevels));
+        Assert.Equal(coins, PlayerPrefs.GetInt(GlobalVariables.sTotalCoinsAvaliable));
+        Assert.Equal(trains, PlayerPrefs.GetInt(GlobalVariables.sTotalTrainsUnlocked));
+    }
+
     [Fact]
     public void PlayGoesThroughTheLoadingSceneToTrainSelection()
     {
@@ -171,9 +178,7 @@ public class MenuTests
 
         Assert.Contains("Saved games: cloud", output);
         Assert.Contains("Toast: Congratulations", output);
-        Assert.Equal(12, PlayerPrefs.GetInt(GlobalVariables.sTotalUnlockedLevels));
-        Assert.Equal(500, PlayerPrefs.GetInt(GlobalVariables.sTotalCoinsAvaliable));
-        Assert.Equal(3, PlayerPrefs.GetInt(GlobalVariables.sTotalTrainsUnlocked));
+        AssertCounters(12, 500, 3);
         int[] stars = { 3, 2, 1, 2 };
         for (int level = 0; level < stars.Length; level++)
             Assert.Equal(stars[level], PlayerPrefs.GetInt(GlobalVariables.sStarsGainedInEachLevel + level));
@@ -189,17 +194,13 @@ public class MenuTests
         PlayerPrefs.SetInt(GlobalVariables.sStarsGainedInEachLevel + 0, 3);
 
         Save("12_500_3_12");
-        Assert.Equal(20, PlayerPrefs.GetInt(GlobalVariables.sTotalUnlockedLevels));
-        Assert.Equal(900, PlayerPrefs.GetInt(GlobalVariables.sTotalCoinsAvaliable));
-        Assert.Equal(5, PlayerPrefs.GetInt(GlobalVariables.sTotalTrainsUnlocked));
+        AssertCounters(20, 900, 5);
         Assert.Equal(1, PlayerPrefs.GetInt(GlobalVariables.sStarsGainedInEachLevel + 0));
 
         string output = Save("30_1000_7");
         Assert.DoesNotContain("ERROR", output);
         Assert.DoesNotContain("Toast:", output);
-        Assert.Equal(20, PlayerPrefs.GetInt(GlobalVariables.sTotalUnlockedLevels));
-        Assert.Equal(900, PlayerPrefs.GetInt(GlobalVariables.sTotalCoinsAvaliable));
-        Assert.Equal(5, PlayerPrefs.GetInt(GlobalVariables.sTotalTrainsUnlocked));
+        AssertCounters(20, 900, 5);
     }
 
     [Fact]

@@ -22,6 +22,15 @@ public class TrainSelectionTests
         return Game.Run("TrainSelectionHandler.OnButtonClick " + button + (wait > 0 ? "\nwait " + wait : ""));
     }
 
+    /// <summary>A new game with that many coins, on the train screen showing train 2 (price 5000).</summary>
+    static void OnSecondTrainWithCoins(int coins)
+    {
+        Game.Start();
+        PlayerPrefs.SetInt(Coins, coins);
+        ToTrainSelection();
+        Click("Next", 3);
+    }
+
     /// <summary>Runs frames until that scene is loaded and started.</summary>
     static void WaitForScene(string scene)
     {
@@ -219,10 +228,7 @@ public class TrainSelectionTests
     [Fact]
     public void ExactlyEnoughCoinsBuyTheTrain()
     {
-        Game.Start();
-        PlayerPrefs.SetInt(Coins, 5000);
-        ToTrainSelection();
-        Click("Next", 3);
+        OnSecondTrainWithCoins(5000);
 
         string shown = Click("Buy") + Game.Run("show");
 
@@ -235,10 +241,7 @@ public class TrainSelectionTests
     [Fact]
     public void TooFewCoinsAskBillingAndKeepTheCoins()
     {
-        Game.Start();
-        PlayerPrefs.SetInt(Coins, 4999);
-        ToTrainSelection();
-        Click("Next", 3);
+        OnSecondTrainWithCoins(4999);
 
         string output = Click("Buy");
 
