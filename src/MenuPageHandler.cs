@@ -184,7 +184,7 @@ public class MenuPageHandler : MonoBehaviour
                 PlayerPrefs.SetInt(GlobalVariables.sStarsGainedInEachLevel + lop.ToString(), int.Parse(dummystar.Substring(lop)));
             }
 
-            Debug.Log("saved games: a :" + PlayerPrefs.GetInt(GlobalVariables.sTotalUnlockedLevels, 1) + " ," + newCoinsss + " , " + newTrainsss + " , " + int.Parse(starrss.Substring(1)));
+            Debug.Log("saved games: a :" + PlayerPrefs.GetInt(GlobalVariables.sTotalUnlockedLevels, 1) + " ," + newCoinsss + " , " + newTrainsss + " , " + starrss);
             // Reached only when all four fields were parsed.
             gameConfigs.mee.jarToast("Congratulations..! game Progress restored..Continue playing Train Simulator 2016");
 

@@ -64,5 +64,7 @@ public class languageSetup : MonoBehaviour
 		{
 			languageSetupEvent();
 		}
+		if (FBLoginButton.Obj != null)
+			FBLoginButton.Obj.changeTextss();
 	}
 }

@@ -182,6 +182,10 @@ public class MenuTests
         int[] stars = { 3, 2, 1, 2 };
         for (int level = 0; level < stars.Length; level++)
             Assert.Equal(stars[level], PlayerPrefs.GetInt(GlobalVariables.sStarsGainedInEachLevel + level));
+
+        output = Save("1_300_1_1");                      // a save of one level
+        Assert.Contains("Toast: Congratulations", output);
+        Assert.Equal(1, PlayerPrefs.GetInt(GlobalVariables.sStarsGainedInEachLevel + 0));
     }
 
     [Fact]
