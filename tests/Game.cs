@@ -58,6 +58,12 @@ static class Game
     public static void StartOnTrainSelection()
     {
         Start();
+        ToTrainSelection();
+    }
+
+    /// <summary>From the menu of a started game to the train screen, ready for input.</summary>
+    public static void ToTrainSelection()
+    {
         Run("wait 4\nMenuPageHandler.OnButtonClick Play\nwait 6");
         Assert.Equal("TrainSelection", Application.loadedLevelName);
     }

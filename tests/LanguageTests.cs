@@ -21,7 +21,8 @@ public class LanguageTests
         Assert.Equal("Languages/de/logo", GameObject.Find("logo").GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal(7, PlayerPrefs.GetInt("CurrentlangIndex"));
         Assert.Equal("Verbinden", FBLoginButton.Obj.LoginText.text);
-        Game.Run("wait 4\nMenuPageHandler.OnButtonClick Play\nwait 6\nTrainSelectionHandler.OnButtonClick Back\nwait 6");
+        Game.ToTrainSelection();
+        Game.Run("TrainSelectionHandler.OnButtonClick Back\nwait 6");
         Assert.Equal("Einstellungen", Label("Settings").text);
     }
 

@@ -10,13 +10,6 @@ public class TrainSelectionTests
 {
     static readonly string Coins = GlobalVariables.sTotalCoinsAvaliable;
 
-    /// <summary>From the menu of a started game to the train screen, ready for input.</summary>
-    static void ToTrainSelection()
-    {
-        Game.Run("wait 4\nMenuPageHandler.OnButtonClick Play\nwait 6");
-        Assert.Equal("TrainSelection", Application.loadedLevelName);
-    }
-
     static string Click(string button, double wait = 0)
     {
         return Game.Run("TrainSelectionHandler.OnButtonClick " + button + (wait > 0 ? "\nwait " + wait : ""));
@@ -27,7 +20,7 @@ public class TrainSelectionTests
     {
         Game.Start();
         PlayerPrefs.SetInt(Coins, coins);
-        ToTrainSelection();
+        Game.ToTrainSelection();
         Click("Next", 3);
     }
 
@@ -77,7 +70,7 @@ public class TrainSelectionTests
     {
         Game.Start();
         PlayerPrefs.SetInt(Coins, 100);
-        ToTrainSelection();
+        Game.ToTrainSelection();
         InAppBilling.AnswerPaidForTests(true);
         Click("Shop", 2);
 
@@ -124,7 +117,7 @@ public class TrainSelectionTests
         Assert.False(PlayerPrefs.HasKey(GlobalVariables.sTrainsUnlockedString));
 
         Game.Run("MenuPageHandler.OnButtonClick Close\nwait 1.5");
-        ToTrainSelection();
+        Game.ToTrainSelection();
         Assert.Equal("11111111111111111111", PlayerPrefs.GetString(GlobalVariables.sTrainsUnlockedString));
         Assert.Contains(eACHIEVEMENTSTAG.Unlock_AllTrains.ToString(), PlayGameServices.UnlockedAchievements);
     }
@@ -286,7 +279,7 @@ public class TrainSelectionTests
             Assert.False(TrainSelectionHandler.Instance._UnlockPopUp.gameObject.activeSelf);
             Click("Back");
             WaitForScene("MenuScene");
-            ToTrainSelection();
+            Game.ToTrainSelection();
         }
 
         Assert.Equal(3, PlayerPrefs.GetInt("UnlockTrainPopUpCount"));
@@ -305,7 +298,7 @@ public class TrainSelectionTests
         PlayerPrefs.SetInt(level + (GlobalVariables.iTotalLevels + 1), 3);
         PlayerPrefs.SetInt(GlobalVariables.sTotalStarsGained, 99);
 
-        ToTrainSelection();
+        Game.ToTrainSelection();
 
         Assert.Equal(6, PlayerPrefs.GetInt(GlobalVariables.sTotalStarsGained));
         Assert.Contains("_tAvaliableStarCount: text \"6\"", Game.Run("show"));
