@@ -42,11 +42,11 @@ public class StorePage : MonoBehaviour {
 				iTween.ScaleFrom(RemButBtns[randomIndex] , iTween.Hash("x" ,0.9f , "y" , 0.9f , "time" , 0.4f , "delay" ,0, "easetype" , iTween.EaseType.linear , "looptype" , iTween.LoopType.pingPong ));
 			}
 			
-			// With one enabled button, randomIndex2 equals randomIndex and the same button gets a
-			// second tween.
+			// With one enabled button, randomIndex2 equals randomIndex and no second tween starts.
 			GetRandomIndex();
 			Debug.Log("Anim Obj2 randomIndex2="+randomIndex2+"::name="+RemButBtns[randomIndex2].name);
-			iTween.ScaleFrom(RemButBtns[randomIndex2] , iTween.Hash("x" ,0.9f , "y" , 0.9f , "time" , 0.4f , "delay" ,0, "easetype" , iTween.EaseType.linear , "looptype" , iTween.LoopType.pingPong ));
+			if(randomIndex2 != randomIndex)
+				iTween.ScaleFrom(RemButBtns[randomIndex2] , iTween.Hash("x" ,0.9f , "y" , 0.9f , "time" , 0.4f , "delay" ,0, "easetype" , iTween.EaseType.linear , "looptype" , iTween.LoopType.pingPong ));
 		}
 	}
 	void GetRandomIndex ()

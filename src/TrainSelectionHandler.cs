@@ -361,13 +361,14 @@ public class TrainSelectionHandler : MonoBehaviour {
 
 	/// <summary>
 	/// Sets the free-cash button label and visibility. The label reads "Claim" while an install is
-	/// pending and "Free Cash" otherwise. The 24-hour check runs last, so it decides the final
-	/// visibility.
+	/// pending and "Free Cash" otherwise. Once every promoted game is claimed the button stays
+	/// hidden; until then the 24-hour check runs last, so it decides the final visibility.
 	/// </summary>
 	public void SetFreeCashProperties()
 	{
-		if (GameConfigs2015.FreeCashGames.Count < PlayerPrefs.GetInt("CurrentFreeCashGame", 0)) {
+		if (GameConfigs2015.FreeCashGames.Count <= PlayerPrefs.GetInt("CurrentFreeCashGame", 0)) {
 			FreeCashText.transform.parent.gameObject.SetActive (false);
+			return;
 		}
 		
 		if (PlayerPrefs.HasKey ("IsGameInstalling")) {

@@ -27,6 +27,7 @@ public class setLanguageImg : MonoBehaviour {
     {        
         // Subscribes only while enabled, so hidden objects are refreshed when enabled again.
         languageSetup.languageSetupEvent += this.languageSetupEventHandler;
+        setImage();
     }
 
     void OnDisable()

@@ -42,7 +42,7 @@ public class EffectsTests
         Game.Run("wait 3.1");
 
         var first = StorePage.instance.BuyBtns[0];
-        Assert.Equal(2, Tweens(first));
+        Assert.Equal(1, Tweens(first));
         Assert.Equal(0, StorePage.instance.BuyBtns.Skip(1).Sum(Tweens));
 
         StorePage.instance.gameObject.SetActive(false);

@@ -24,6 +24,12 @@ public class LanguageTests
         Game.ToTrainSelection();
         Game.Run("TrainSelectionHandler.OnButtonClick Back\nwait 6");
         Assert.Equal("Einstellungen", Label("Settings").text);
+
+        var logo = GameObject.Find("logo");
+        logo.SetActive(false);
+        Game.Run("languageSetup.OnLanguageButtonClick 1");
+        logo.SetActive(true);
+        Assert.Equal("Languages/fr/logo", logo.GetComponent<SpriteRenderer>().sprite.name);
     }
 
     [Fact]

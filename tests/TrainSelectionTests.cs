@@ -342,6 +342,10 @@ public class TrainSelectionTests
         Game.Run("TrainSelectionHandler.SetFreeCashProperties");
         Assert.True(FreeCashShown());
         Assert.Equal("Free Cash", TrainSelectionHandler.Instance.FreeCashText.text);
+
+        PlayerPrefs.SetInt("CurrentFreeCashGame", GameConfigs2015.FreeCashGames.Count);
+        Game.Run("TrainSelectionHandler.SetFreeCashProperties");
+        Assert.False(FreeCashShown());
     }
 
     [Fact]
