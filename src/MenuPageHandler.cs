@@ -57,7 +57,7 @@ public class MenuPageHandler : MonoBehaviour
     /// languageSetup.CurrentlangIndex.
     /// </summary>
     string[] signinn = new string[]{"Sign in", "Connexion", 		    "Iniciar sesión", "Iniciar Sessão", 
-    "Entra", "Sign in", "Войти", "Anmelden", "로그인", "サインイン", "登入", RevesreTxt("تسجيل الدخول")
+    "Entra", "Aanmelden", "Войти", "Anmelden", "로그인", "サインイン", "登入", RevesreTxt("تسجيل الدخول")
 };
 
     string[] signoutt = new string[]{"Sign out", "Se déconnecter", 		    "Cerrar sesión", "Desligar Sessão", 

@@ -6,6 +6,11 @@ public class PingPong : MonoBehaviour {
 	public float Y = 1.3f;
 	public float time = 0.3f;
 	public float delayTime = 0.5f;
+	Vector3 startScale;
+
+	void Awake () {
+		startScale = transform.localScale;
+	}
 
 	void Start () {
 	}
@@ -14,6 +19,13 @@ public class PingPong : MonoBehaviour {
 		Debug.Log("----------- PingPong OnEnable");
 		// Runs again after every enable.
 		Invoke("startAnim", delayTime);
+	}
+
+	void OnDisable (){
+		// Stops the pulse and restores the size, so the next enable starts one pulse from it.
+		CancelInvoke("startAnim");
+		iTween.Stop(gameObject);
+		transform.localScale = startScale;
 	}
 
 	void startAnim(){

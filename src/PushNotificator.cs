@@ -16,6 +16,10 @@ public class PushNotificator : MonoBehaviour {
 		
 		GameConfigs2015.TesterEventIm += imtester;		
     }
+
+    void OnDestroy() {
+		GameConfigs2015.TesterEventIm -= imtester;
+    }
     
     private string notificationText = "Pushwoosh is not initialized";
 	
