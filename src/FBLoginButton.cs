@@ -14,15 +14,14 @@ public class FBLoginButton : MonoBehaviour
     /// language order and length; an index past the end throws. The Arabic entry is run through
     /// ArabicFixer so it displays in shaped form.
     /// </summary>
-    public string[] FbConnect = { "Connect", "Connecté", "Conectar", "Conectar", "Connettiti", "Sluit", "подключить", "Verbinden", "연결", "接続", "连接面子书", RevesreTxt("تسجيل الدخول") };
-    public string[] FbDisConnect = { "Disconnect", "Débranchez", "Desconectar", "Desconectar", "Disconnetti", "Koppel", "Отключиться", "Trennen Sie", "연결 해제", "切断", "终止连线", RevesreTxt("قطع الاتصال") };
+    public string[] FbConnect = { "Connect", "Connecté", "Conectar", "Conectar", "Connettiti", "Sluit", "подключить", "Verbinden", "연결", "接続", "连接面子书", ReverseTxt("تسجيل الدخول") };
+    public string[] FbDisConnect = { "Disconnect", "Débranchez", "Desconectar", "Desconectar", "Disconnetti", "Koppel", "Отключиться", "Trennen Sie", "연결 해제", "切断", "终止连线", ReverseTxt("قطع الاتصال") };
 
     public GameObject[] RefBtn;
 
-    public static string RevesreTxt(string aa)
+    public static string ReverseTxt(string text)
     {
-        string aaa = ArabicSupport.ArabicFixer.Fix(aa);
-        return aaa;
+        return ArabicSupport.ArabicFixer.Fix(text);
     }
 
     public void changeTextss()

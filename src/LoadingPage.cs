@@ -76,8 +76,7 @@ public class LoadingPage : MonoBehaviour
 	/// </summary>
 	static string Reversetxt(string s)
 	{
-		string fixedText = ArabicFixer.Fix(s).ToString();
-		return fixedText;
+		return ArabicFixer.Fix(s);
 	}
 	
 	void Start()

@@ -57,11 +57,11 @@ public class MenuPageHandler : MonoBehaviour
     /// languageSetup.CurrentlangIndex.
     /// </summary>
     string[] signinn = new string[]{"Sign in", "Connexion", 		    "Iniciar sesión", "Iniciar Sessão", 
-    "Entra", "Aanmelden", "Войти", "Anmelden", "로그인", "サインイン", "登入", RevesreTxt("تسجيل الدخول")
+    "Entra", "Aanmelden", "Войти", "Anmelden", "로그인", "サインイン", "登入", ReverseTxt("تسجيل الدخول")
 };
 
     string[] signoutt = new string[]{"Sign out", "Se déconnecter", 		    "Cerrar sesión", "Desligar Sessão", 
-    "Esci", "Afmelden", "Выйти", "Abmelden", "로그 아웃", "サインアウト", "登出", RevesreTxt("تسجيل الخروج")
+    "Esci", "Afmelden", "Выйти", "Abmelden", "로그 아웃", "サインアウト", "登出", ReverseTxt("تسجيل الخروج")
 };
 
     void Awake()
@@ -825,10 +825,9 @@ public class MenuPageHandler : MonoBehaviour
     /// Static because the label arrays call it from field initializers, which cannot call instance
     /// methods. ArabicFixer reshapes the letters so Unity UI shows them joined.
     /// </summary>
-    public static string RevesreTxt(string aa)
+    public static string ReverseTxt(string text)
     {
-        string aaaa = ArabicFixer.Fix(aa);
-        return aaaa;
+        return ArabicFixer.Fix(text);
     }
 
     /// <summary>

@@ -159,17 +159,17 @@ public class TrainSelectionHandler : MonoBehaviour {
 
 	/// <summary>
 	/// Each localised table is indexed by languageSetup.CurrentlangIndex, so all tables must keep
-	/// the same twelve-language order. The last entry goes through RevesreTxt so the Arabic text is
+	/// the same twelve-language order. The last entry goes through ReverseTxt so the Arabic text is
 	/// shaped for display.
 	/// </summary>
 	string[] claimmm = new []{ "Claim", "Réclamation", "Reclamar","Reclamar",
                                 "Richiesta", "Vordering", "Получить", "Anspruch", "요청",
-                                "要請", "索取", RevesreTxt("إفادة") };
+                                "要請", "索取", ReverseTxt("إفادة") };
 
 	string[] gameNtinstalled = new []{ "Game not installed,Please try again", "Jeu non installés, Veuillez essayer à nouveau", "Juego no instalado, por favor inténtalo de nuevo",
                                         "O jogo não está instalado, por favor tente de novo", "Gioco non installato, Riprova", "Spel niet geïnstalleerd,probeer het opnieuw",
                                         "Игра не установлена, пожалуйста, попробуйте еще раз", "Spiel nicht installiert,Bitte versuchen Sie es erneut", "게임 설치되지 않았습니다. 다시 해보세요",
-                                        "ゲームがインストールされていない、もう一度試してください", "游戏未被安装 请再试一次", RevesreTxt("لم يتم إعداد اللعبة، من فضلك حاول مرة أخرى")};
+                                        "ゲームがインストールされていない、もう一度試してください", "游戏未被安装 请再试一次", ReverseTxt("لم يتم إعداد اللعبة، من فضلك حاول مرة أخرى")};
 
 	/// <summary>
 	/// The "***" placeholder is replaced with the coin amount in GetFreeCash, so every translation
@@ -178,18 +178,18 @@ public class TrainSelectionHandler : MonoBehaviour {
 	string[] dnlnget = new []{ "Download & get *** coins free", "Télécharger et obtient *** pièces gratuites", "Descarga y consigue *** monedas gratis",
                                 "Baixar o jogo & obter ***  moedas grátis", "Scarica e ottieni *** monete gratis", "Download & get *** munten",
                                 "Скачать игру и получить *** монет бесплатно", "Herunterladen von & um *** Münzen frei", "다운로드&무료로 *** 코인 얻기",
-                                "ダウンロード＆無料 *** コインの取得", "下载和获取 *** 免费金币", RevesreTxt("حمل و واحصل على *** عملة مجاناً")};
+                                "ダウンロード＆無料 *** コインの取得", "下载和获取 *** 免费金币", ReverseTxt("حمل و واحصل على *** عملة مجاناً")};
 
 	string[] dnlgame = new []{ "Download Game", "Télécharger le jeu", "Descargar juego", "Baixar o jogo", "Scarica Gioco", "Download spel", "Скачать игру", "Download Spiel", "게임 다운로드",
-                                "ゲームのダウンロード", "下载游戏", RevesreTxt("تحميل اللعبة") };
+                                "ゲームのダウンロード", "下载游戏", ReverseTxt("تحميل اللعبة") };
 
-	string[] yess = new []{ "Yes", "Oui", "Sí", "Sim", "Si", "Ja", "Да", "Ja", "예", "はい", "是", RevesreTxt("نعم")};
+	string[] yess = new []{ "Yes", "Oui", "Sí", "Sim", "Si", "Ja", "Да", "Ja", "예", "はい", "是", ReverseTxt("نعم")};
 
-	string[] noo = new []{ "No", "Non", "No", "Não", "No", "Nr.", "Нет", "Nr.", "아니", "いいえ", "否", RevesreTxt("لا")};
+	string[] noo = new []{ "No", "Non", "No", "Não", "No", "Nr.", "Нет", "Nr.", "아니", "いいえ", "否", ReverseTxt("لا")};
 
 	string[] freecash = new []{ "Free Cash", "Argent gratuit", "Dinero gratis",
                                 "Dinheiro Grátis", "Soldi Gratis", "Gratis Cash", "Бесплатные деньги", "Frei Bargeld", "무료 캐시",
-                                "フリー・キャッシュ", "免费现金", RevesreTxt("عملات مجانية")};
+                                "フリー・キャッシュ", "免费现金", ReverseTxt("عملات مجانية")};
 
 	/// <summary>
 	/// Set to -1 by OnNextClick and to +1 by OnPrevClick, so i_CurrentTrainSelected + multiplyVal
@@ -353,10 +353,9 @@ public class TrainSelectionHandler : MonoBehaviour {
 	/// Passes the text through ArabicFixer so the Arabic letters are joined for Unity's text
 	/// renderer. It is static because the field initialisers above call it.
 	/// </summary>
-	public static string RevesreTxt(string aa)
+	public static string ReverseTxt(string text)
 	{
-		string fixedText = ArabicSupport.ArabicFixer.Fix(aa);
-		return fixedText;
+		return ArabicSupport.ArabicFixer.Fix(text);
 	}
 
 	/// <summary>
