@@ -162,11 +162,11 @@ public class TrainSelectionHandler : MonoBehaviour {
 	/// the same twelve-language order. The last entry goes through ReverseTxt so the Arabic text is
 	/// shaped for display.
 	/// </summary>
-	string[] claimmm = new []{ "Claim", "Réclamation", "Reclamar","Reclamar",
+	string[] claimTexts = new []{ "Claim", "Réclamation", "Reclamar","Reclamar",
                                 "Richiesta", "Vordering", "Получить", "Anspruch", "요청",
                                 "要請", "索取", ReverseTxt("إفادة") };
 
-	string[] gameNtinstalled = new []{ "Game not installed,Please try again", "Jeu non installés, Veuillez essayer à nouveau", "Juego no instalado, por favor inténtalo de nuevo",
+	string[] gameNotInstalledTexts = new []{ "Game not installed,Please try again", "Jeu non installés, Veuillez essayer à nouveau", "Juego no instalado, por favor inténtalo de nuevo",
                                         "O jogo não está instalado, por favor tente de novo", "Gioco non installato, Riprova", "Spel niet geïnstalleerd,probeer het opnieuw",
                                         "Игра не установлена, пожалуйста, попробуйте еще раз", "Spiel nicht installiert,Bitte versuchen Sie es erneut", "게임 설치되지 않았습니다. 다시 해보세요",
                                         "ゲームがインストールされていない、もう一度試してください", "游戏未被安装 请再试一次", ReverseTxt("لم يتم إعداد اللعبة، من فضلك حاول مرة أخرى")};
@@ -175,28 +175,28 @@ public class TrainSelectionHandler : MonoBehaviour {
 	/// The "***" placeholder is replaced with the coin amount in GetFreeCash, so every translation
 	/// must keep it.
 	/// </summary>
-	string[] dnlnget = new []{ "Download & get *** coins free", "Télécharger et obtient *** pièces gratuites", "Descarga y consigue *** monedas gratis",
+	string[] downloadAndGetTexts = new []{ "Download & get *** coins free", "Télécharger et obtient *** pièces gratuites", "Descarga y consigue *** monedas gratis",
                                 "Baixar o jogo & obter ***  moedas grátis", "Scarica e ottieni *** monete gratis", "Download & get *** munten",
                                 "Скачать игру и получить *** монет бесплатно", "Herunterladen von & um *** Münzen frei", "다운로드&무료로 *** 코인 얻기",
                                 "ダウンロード＆無料 *** コインの取得", "下载和获取 *** 免费金币", ReverseTxt("حمل و واحصل على *** عملة مجاناً")};
 
-	string[] dnlgame = new []{ "Download Game", "Télécharger le jeu", "Descargar juego", "Baixar o jogo", "Scarica Gioco", "Download spel", "Скачать игру", "Download Spiel", "게임 다운로드",
+	string[] downloadGameTexts = new []{ "Download Game", "Télécharger le jeu", "Descargar juego", "Baixar o jogo", "Scarica Gioco", "Download spel", "Скачать игру", "Download Spiel", "게임 다운로드",
                                 "ゲームのダウンロード", "下载游戏", ReverseTxt("تحميل اللعبة") };
 
-	string[] yess = new []{ "Yes", "Oui", "Sí", "Sim", "Si", "Ja", "Да", "Ja", "예", "はい", "是", ReverseTxt("نعم")};
+	string[] yesTexts = new []{ "Yes", "Oui", "Sí", "Sim", "Si", "Ja", "Да", "Ja", "예", "はい", "是", ReverseTxt("نعم")};
 
-	string[] noo = new []{ "No", "Non", "No", "Não", "No", "Nr.", "Нет", "Nr.", "아니", "いいえ", "否", ReverseTxt("لا")};
+	string[] noTexts = new []{ "No", "Non", "No", "Não", "No", "Nr.", "Нет", "Nr.", "아니", "いいえ", "否", ReverseTxt("لا")};
 
-	string[] freecash = new []{ "Free Cash", "Argent gratuit", "Dinero gratis",
+	string[] freeCashTexts = new []{ "Free Cash", "Argent gratuit", "Dinero gratis",
                                 "Dinheiro Grátis", "Soldi Gratis", "Gratis Cash", "Бесплатные деньги", "Frei Bargeld", "무료 캐시",
                                 "フリー・キャッシュ", "免费现金", ReverseTxt("عملات مجانية")};
 
 	/// <summary>
-	/// Set to -1 by OnNextClick and to +1 by OnPrevClick, so i_CurrentTrainSelected + multiplyVal
+	/// Set to -1 by OnNextClick and to +1 by OnPrevClick, so i_CurrentTrainSelected + previousTrainOffset
 	/// is the train that was shown before the change. For example, moving Next from 4 to 5 gives 5
 	/// + -1 = 4.
 	/// </summary>
-	int multiplyVal = 1;
+	int previousTrainOffset = 1;
 
 	private void Awake()
 	{
@@ -230,7 +230,7 @@ public class TrainSelectionHandler : MonoBehaviour {
 	/// string character by character and changes nothing if that train is already unlocked. Unlike
 	/// OnUnlockTrain, it leaves sTotalTrainsUnlocked unchanged.
 	/// </summary>
-	public void OnUnlockTraina()
+	public void OnUnlockSecondTrain()
 	{
 		// On first use the unlock string defaults to twenty characters with only the first train
 		// unlocked.
@@ -267,7 +267,7 @@ public class TrainSelectionHandler : MonoBehaviour {
 	{
 		if(FBLoginButton.fconnected)
 		{
-			OnUnlockTraina();
+			OnUnlockSecondTrain();
 		}
 		isCallFromStart = true;
 		SetCoinAndStarData ();
@@ -305,13 +305,13 @@ public class TrainSelectionHandler : MonoBehaviour {
 				Debug.Log("FreeCash c ");
 				// CurrentFreeCashGame indexes both FreeCashCoins and the promoted game, so each
 				// successful claim moves on to the next entry.
-				int freeAdddedCoins = GameConfigs2015.FreeCashCoins[PlayerPrefs.GetInt("CurrentFreeCashGame", 0)];
-				gameConfigs.mee.jarToast(freeAdddedCoins + " coins added successfully");
+				int freeAddedCoins = GameConfigs2015.FreeCashCoins[PlayerPrefs.GetInt("CurrentFreeCashGame", 0)];
+				gameConfigs.mee.jarToast(freeAddedCoins + " coins added successfully");
 				
 				// The reward is added to the saved coin total before it is written back. For
 				// example, 500 free plus 1200 saved gives 1200 + 500 = 1700.
-				freeAdddedCoins += PlayerPrefs.GetInt(GlobalVariables.sTotalCoinsAvaliable);
-				PlayerPrefs.SetInt(GlobalVariables.sTotalCoinsAvaliable, freeAdddedCoins);
+				freeAddedCoins += PlayerPrefs.GetInt(GlobalVariables.sTotalCoinsAvaliable);
+				PlayerPrefs.SetInt(GlobalVariables.sTotalCoinsAvaliable, freeAddedCoins);
 				
 				
 				int currentGame = PlayerPrefs.GetInt("CurrentFreeCashGame", 0);
@@ -330,9 +330,9 @@ public class TrainSelectionHandler : MonoBehaviour {
 			} else {//Game Not Installed, Then Show Popup
 				GameConfigs2015.IsFreeCashPopupOpened = true;
 				
-				gameConfigs.mee.showCustomPopup(gameNtinstalled[languageSetup.CurrentlangIndex], yess[languageSetup.CurrentlangIndex], noo[languageSetup.CurrentlangIndex], claimmm[languageSetup.CurrentlangIndex], string.Empty);
+				gameConfigs.mee.showCustomPopup(gameNotInstalledTexts[languageSetup.CurrentlangIndex], yesTexts[languageSetup.CurrentlangIndex], noTexts[languageSetup.CurrentlangIndex], claimTexts[languageSetup.CurrentlangIndex], string.Empty);
 				
-				Debug.Log(gameNtinstalled[languageSetup.CurrentlangIndex] + string.Empty + GameConfigs2015.getLinkToUrl(PlayerPrefs.GetString("IsGameInstalling")));
+				Debug.Log(gameNotInstalledTexts[languageSetup.CurrentlangIndex] + string.Empty + GameConfigs2015.getLinkToUrl(PlayerPrefs.GetString("IsGameInstalling")));
 				
 			}
 		}
@@ -343,9 +343,7 @@ public class TrainSelectionHandler : MonoBehaviour {
 			
 			string coinValue = GameConfigs2015.FreeCashCoins[PlayerPrefs.GetInt("CurrentFreeCashGame", 0)].ToString();
 			
-			string getTextToShow = dnlnget[languageSetup.CurrentlangIndex];
-			
-			gameConfigs.mee.showCustomPopup(getTextToShow.Replace("***", coinValue), yess[languageSetup.CurrentlangIndex], noo[languageSetup.CurrentlangIndex], dnlgame[languageSetup.CurrentlangIndex], string.Empty);
+			gameConfigs.mee.showCustomPopup(downloadAndGetTexts[languageSetup.CurrentlangIndex].Replace("***", coinValue), yesTexts[languageSetup.CurrentlangIndex], noTexts[languageSetup.CurrentlangIndex], downloadGameTexts[languageSetup.CurrentlangIndex], string.Empty);
 		}
 	}
 
@@ -371,9 +369,9 @@ public class TrainSelectionHandler : MonoBehaviour {
 		}
 		
 		if (PlayerPrefs.HasKey ("IsGameInstalling")) {
-			FreeCashText.text = claimmm[languageSetup.CurrentlangIndex];
+			FreeCashText.text = claimTexts[languageSetup.CurrentlangIndex];
 		} else {
-			FreeCashText.text = freecash[languageSetup.CurrentlangIndex];
+			FreeCashText.text = freeCashTexts[languageSetup.CurrentlangIndex];
 		}
 		
 		if (PlayerPrefs.HasKey ("FreeCashAddedTime")) {
@@ -425,7 +423,7 @@ public class TrainSelectionHandler : MonoBehaviour {
 			if (_btnName == "Next" || _btnName == "NextStore") {
 				SoundController.Instance.OnButtonClick ();
 				// mMenuState is set to LevelSelection during the transition, which no button case
-				// handles. This blocks input until ChnageState restores TrainSelection after the
+				// handles. This blocks input until ChangeState restores TrainSelection after the
 				// UI animation.
 				GlobalVariables.mMenuState = eMENU_STATE.LevelSelection;
 				OnNextClick ();
@@ -617,7 +615,7 @@ public class TrainSelectionHandler : MonoBehaviour {
 	void OnBuyTrainClick()
 	{
 		int currentTrainID = GlobalVariables.i_CurrentTrainSelected + 1;
-		int cost = getTrainCost (GlobalVariables.i_CurrentTrainSelected + 1);
+		int cost = getTrainCost (currentTrainID);
 		int availableCoins = PlayerPrefs.GetInt (GlobalVariables.sTotalCoinsAvaliable);
 		// Equal coins are enough. For example, 5000 coins buys a 5000 train and leaves 0.
 		if (availableCoins >= cost ) {
@@ -626,7 +624,7 @@ public class TrainSelectionHandler : MonoBehaviour {
 			PlayerPrefs.SetInt (GlobalVariables.sTotalCoinsAvaliable, availableCoins);
 			SetCoinAndStarData ();
 			CheckWhetherTrainUnlocked (currentTrainID);
-			SetVisibilityOfBuyButton (GlobalVariables.i_CurrentTrainSelected + 1);
+			SetVisibilityOfBuyButton (currentTrainID);
 
 			CheckAllTrainsUnlocked();
 		} 
@@ -640,15 +638,15 @@ public class TrainSelectionHandler : MonoBehaviour {
 		GlobalVariables.sSceneToBeLoaded = "MenuScene";
 		Application.LoadLevel ("LoadingScene");
 	}
-	//Fucntions to manage UI Buttons
+	//Functions to manage UI Buttons
 	private void trainSelectionUIVisibility(bool isVisible)
 	{
 		if (isVisible) {
 			_TrainSelectionUI.CallAllAnims();
 			_state = eMENU_STATE.TrainSelection;
 			// Input stays blocked (LevelSelection) for 0.75 s while the UI animates in, then
-			// ChnageState applies _state.
-			Invoke("ChnageState",0.75f);
+			// ChangeState applies _state.
+			Invoke("ChangeState",0.75f);
 
 		} 
 		else {
@@ -707,20 +705,20 @@ public class TrainSelectionHandler : MonoBehaviour {
 		trainSelectionUIVisibility (true);
 	}
 
-	void setRotationBaseToTrainProperExitAniamtion()
+	void setRotationBaseToTrainProperExitAnimation()
 	{
 		_CenterRotatingBase.GetComponent<CenterBaseRotation> ().enabled = false;
-		// Rotates the base to the angle of the previously shown train (see multiplyVal) before
+		// Rotates the base to the angle of the previously shown train (see previousTrainOffset) before
 		// moving that train back to its start position.
-		iTween.RotateTo (_CenterRotatingBase.gameObject, iTween.Hash ("y", _selectionTrainScrs [GlobalVariables.i_CurrentTrainSelected + multiplyVal].mf_AngleForTrain, "time", 1f, "easetype", iTween.EaseType.easeInOutExpo, "islocal", true));
+		iTween.RotateTo (_CenterRotatingBase.gameObject, iTween.Hash ("y", _selectionTrainScrs [GlobalVariables.i_CurrentTrainSelected + previousTrainOffset].mf_AngleForTrain, "time", 1f, "easetype", iTween.EaseType.easeInOutExpo, "islocal", true));
 		Invoke ("MoveTrainToItsPosition", 1f);
 	}
 
 	void MoveTrainToItsPosition()
 	{
-		_selectionTrainScrs [GlobalVariables.i_CurrentTrainSelected + multiplyVal].setParent (null);
-		GameObject obj = _selectionTrainScrs [GlobalVariables.i_CurrentTrainSelected + multiplyVal].gameObject;
-		iTween.MoveTo (obj, iTween.Hash ("position", _selectionTrainScrs [GlobalVariables.i_CurrentTrainSelected + multiplyVal]._startPos, "time", 3f, "delay", 0.25f, "easetype", iTween.EaseType.easeInOutQuart));
+		_selectionTrainScrs [GlobalVariables.i_CurrentTrainSelected + previousTrainOffset].setParent (null);
+		GameObject obj = _selectionTrainScrs [GlobalVariables.i_CurrentTrainSelected + previousTrainOffset].gameObject;
+		iTween.MoveTo (obj, iTween.Hash ("position", _selectionTrainScrs [GlobalVariables.i_CurrentTrainSelected + previousTrainOffset]._startPos, "time", 3f, "delay", 0.25f, "easetype", iTween.EaseType.easeInOutQuart));
 		// The delay of 3.1 s is just over the 3 s move, so the next train is brought in after the
 		// previous one is back in place.
 		Invoke ("setRotatingBaseToProperEntryRotation", 3.1f);
@@ -737,7 +735,7 @@ public class TrainSelectionHandler : MonoBehaviour {
 			GlobalVariables.i_CurrentTrainSelected = 0;
 			return;
 		}
-		multiplyVal =1;
+		previousTrainOffset =1;
 		OnButtonClickForTrainChange ();
 		trainSelectionUIVisibility (false);
 		Invoke ("SetButtonvisibilityInStart", 1.5f);
@@ -754,7 +752,7 @@ public class TrainSelectionHandler : MonoBehaviour {
 			GlobalVariables.i_CurrentTrainSelected = GlobalVariables.iTotalTrainsAvalaiable - 1;
 			return;
 		}
-		multiplyVal = -1;
+		previousTrainOffset = -1;
 		trainSelectionUIVisibility (false);
 		Invoke ("SetButtonvisibilityInStart", 1.5f);
 		OnButtonClickForTrainChange ();
@@ -886,7 +884,7 @@ public class TrainSelectionHandler : MonoBehaviour {
 		Debug.Log ("open....");
 		_sharepop.gameObject.SetActive (true);
 		_UnlockPopUp.gameObject.SetActive(false);
-		Invoke ("ABSdellyy", 0.5f);
+		Invoke ("AnimateSharePopUp", 0.5f);
 		GlobalVariables.mMenuState = eMENU_STATE.Sharepop;
 
 	}
@@ -1103,10 +1101,10 @@ public class TrainSelectionHandler : MonoBehaviour {
 		_ShopPage.CallAllAnims();
 		_state = eMENU_STATE.Store;
 
-		Invoke ("ChnageState", 1f);
+		Invoke ("ChangeState", 1f);
 	}
 
-	void ChnageState ()
+	void ChangeState ()
 	{
 		GlobalVariables.mMenuState = _state;
 	}
@@ -1124,7 +1122,7 @@ public class TrainSelectionHandler : MonoBehaviour {
 	{
 		_state = eMENU_STATE.TrainSelection;
 		_TrainSelectionUI.CallAllAnims();
-		Invoke ("ChnageState", 1f);
+		Invoke ("ChangeState", 1f);
 	}
 
 	/// <summary>
@@ -1158,10 +1156,10 @@ public class TrainSelectionHandler : MonoBehaviour {
 		Debug.Log("------------------------->>> a");
 		_state=eMENU_STATE.UnlockTrainsPopUp;
 		_UnlockPopUp.gameObject.SetActive(true);
-		// The popup object is activated first, then animated after 0.5 s. ChnageState enables its
+		// The popup object is activated first, then animated after 0.5 s. ChangeState enables its
 		// buttons after 1 s.
-		Invoke ("ABdellyy", 0.5f);
-		Invoke ("ChnageState", 1f);
+		Invoke ("AnimateUnlockPopUp", 0.5f);
+		Invoke ("ChangeState", 1f);
 	}
 
 	void CloseUnlockTrainPopUp()
@@ -1170,19 +1168,19 @@ public class TrainSelectionHandler : MonoBehaviour {
 		_UnlockPopUp.ReverseAll();
 		// The popup is deactivated after 1 s, once its reverse animation has had time to play. The
 		// train UI starts returning at 0.75 s.
-		Invoke ("Adellyy", 1f);
+		Invoke ("HideUnlockPopUp", 1f);
 		Invoke ("SetTrainSelectionAfterDelay", 0.75f);
 	}
-	void Adellyy()
+	void HideUnlockPopUp()
 	{
 		_UnlockPopUp.gameObject.SetActive(false);
 	}
 
-	void ABdellyy()
+	void AnimateUnlockPopUp()
 	{
 		_UnlockPopUp.CallAllAnims();
 	}
-	void ABSdellyy()
+	void AnimateSharePopUp()
 	{
 		_sharepop.CallAllAnims();
 	}
