@@ -47,9 +47,9 @@ public class ExternalInterfaceHandler : MonoBehaviour
 			if (MenuPageHandler.Instance)
 			{
 				if (GameConfigs2015.CSignIn)
-					MenuPageHandler.Instance.CheckSingInTexture();
+					MenuPageHandler.Instance.CheckSignInTexture();
 				else
-					MenuPageHandler.Instance.changeTexturese();
+					MenuPageHandler.Instance.changeTextures();
 			}
 			Answer(_callBack, _state, sInApp_Transcation_Complete);
 			break;

@@ -53,14 +53,14 @@ public class MenuPageHandler : MonoBehaviour
     public Text signnTxt;
 
     /// <summary>
-    /// Parallel to signoutt: both hold 12 entries in the same language order and are indexed by
+    /// Parallel to signOutTexts: both hold 12 entries in the same language order and are indexed by
     /// languageSetup.CurrentlangIndex.
     /// </summary>
-    string[] signinn = new string[]{"Sign in", "Connexion", 		    "Iniciar sesión", "Iniciar Sessão", 
+    string[] signInTexts = new string[]{"Sign in", "Connexion", 		    "Iniciar sesión", "Iniciar Sessão", 
     "Entra", "Aanmelden", "Войти", "Anmelden", "로그인", "サインイン", "登入", ReverseTxt("تسجيل الدخول")
 };
 
-    string[] signoutt = new string[]{"Sign out", "Se déconnecter", 		    "Cerrar sesión", "Desligar Sessão", 
+    string[] signOutTexts = new string[]{"Sign out", "Se déconnecter", 		    "Cerrar sesión", "Desligar Sessão", 
     "Esci", "Afmelden", "Выйти", "Abmelden", "로그 아웃", "サインアウト", "登出", ReverseTxt("تسجيل الخروج")
 };
 
@@ -75,21 +75,21 @@ public class MenuPageHandler : MonoBehaviour
     /// </summary>
     void starsSetting()
     {
-        string ssss = "323232323232323232";
+        string starDigits = "323232323232323232";
 
         string dummyString = string.Empty;
-        int bnn2 = 0;
-        for (int lop = 0; lop < ssss.Length; lop++)
+        int totalStars = 0;
+        for (int lop = 0; lop < starDigits.Length; lop++)
         {
             // dummyString grows by one character per pass, so Substring(lop) is just the digit
             // added on this pass. For "32", level 0 gets 3 and level 1 gets 2.
-            dummyString += int.Parse(ssss.Substring(lop, 1));
-            bnn2 += int.Parse(ssss.Substring(lop, 1));
+            dummyString += int.Parse(starDigits.Substring(lop, 1));
+            totalStars += int.Parse(starDigits.Substring(lop, 1));
 
             PlayerPrefs.SetInt(GlobalVariables.sStarsGainedInEachLevel + lop.ToString(), int.Parse(dummyString.Substring(lop)));
         }
 
-        Debug.Log(bnn2 + " All dummy stars " + dummyString);
+        Debug.Log(totalStars + " All dummy stars " + dummyString);
     }
     /// <summary>
     /// Subscribed here and removed in OnDisable, so a disabled or destroyed menu receives no
@@ -141,50 +141,50 @@ public class MenuPageHandler : MonoBehaviour
         var converted = System.Text.Encoding.UTF8.GetString(snapshot.snapshotData);
         Prime31.Utils.logObject("saved games converted Data=" + converted);
 
-        string[] splitValuessss = converted.Split('_');
+        string[] splitValues = converted.Split('_');
 
         // With fewer than four fields nothing is changed and no toast is shown; fields after the
         // fourth are ignored.
-        if (splitValuessss.Length > 3)
+        if (splitValues.Length > 3)
         {
 
             // A non-numeric field makes int.Parse throw here, before anything is stored.
-            int newLevelss = int.Parse(splitValuessss[0]);
-            int newCoinsss = int.Parse(splitValuessss[1]);
-            int newTrainsss = int.Parse(splitValuessss[2]);
-            string starrss = splitValuessss[3];
+            int newLevels = int.Parse(splitValues[0]);
+            int newCoins = int.Parse(splitValues[1]);
+            int newTrains = int.Parse(splitValues[2]);
+            string stars = splitValues[3];
             string dummystar = string.Empty;
 
-            Debug.Log("saved games :" + newLevelss + " ," + newCoinsss + " , " + newTrainsss + " , " + starrss);
+            Debug.Log("saved games :" + newLevels + " ," + newCoins + " , " + newTrains + " , " + stars);
 
             // Each counter only ever rises: the larger of the cloud and local values is kept, and
             // a missing local key counts as 1.
-            if (newLevelss > PlayerPrefs.GetInt(GlobalVariables.sTotalUnlockedLevels, 1))
+            if (newLevels > PlayerPrefs.GetInt(GlobalVariables.sTotalUnlockedLevels, 1))
             {
-                PlayerPrefs.SetInt(GlobalVariables.sTotalUnlockedLevels, newLevelss);
+                PlayerPrefs.SetInt(GlobalVariables.sTotalUnlockedLevels, newLevels);
             }
 
-            if (newCoinsss > PlayerPrefs.GetInt(GlobalVariables.sTotalCoinsAvaliable, 1))
+            if (newCoins > PlayerPrefs.GetInt(GlobalVariables.sTotalCoinsAvaliable, 1))
             {
-                PlayerPrefs.SetInt(GlobalVariables.sTotalCoinsAvaliable, newCoinsss);
+                PlayerPrefs.SetInt(GlobalVariables.sTotalCoinsAvaliable, newCoins);
             }
 
-            if (newTrainsss > PlayerPrefs.GetInt(GlobalVariables.sTotalTrainsUnlocked, 1))
+            if (newTrains > PlayerPrefs.GetInt(GlobalVariables.sTotalTrainsUnlocked, 1))
             {
-                PlayerPrefs.SetInt(GlobalVariables.sTotalTrainsUnlocked, newTrainsss);
+                PlayerPrefs.SetInt(GlobalVariables.sTotalTrainsUnlocked, newTrains);
             }
 
             // Unlike the counters, stars are overwritten with the cloud value. Each character must
             // be one digit; a non-digit throws after the earlier levels are already written.
-            for (int lop = 0; lop < starrss.Length; lop++)
+            for (int lop = 0; lop < stars.Length; lop++)
             {
-                dummystar += int.Parse(starrss.Substring(lop, 1));
+                dummystar += int.Parse(stars.Substring(lop, 1));
 
 
                 PlayerPrefs.SetInt(GlobalVariables.sStarsGainedInEachLevel + lop.ToString(), int.Parse(dummystar.Substring(lop)));
             }
 
-            Debug.Log("saved games: a :" + PlayerPrefs.GetInt(GlobalVariables.sTotalUnlockedLevels, 1) + " ," + newCoinsss + " , " + newTrainsss + " , " + starrss);
+            Debug.Log("saved games: a :" + PlayerPrefs.GetInt(GlobalVariables.sTotalUnlockedLevels, 1) + " ," + newCoins + " , " + newTrains + " , " + stars);
             // Reached only when all four fields were parsed.
             gameConfigs.mee.jarToast("Congratulations..! game Progress restored..Continue playing Train Simulator 2016");
 
@@ -195,7 +195,7 @@ public class MenuPageHandler : MonoBehaviour
     void Start()
     {
         // Only the menu canvas is visible at start; the store stays hidden until opened.
-        DisableGameobject(_StorePage.gameObject.GetComponent<Canvas>());
+        DisableCanvas(_StorePage.gameObject.GetComponent<Canvas>());
         CheckForRemoveAdsButtonVisibility();
         isCreditsVisible = false;
 
@@ -208,18 +208,18 @@ public class MenuPageHandler : MonoBehaviour
         GlobalVariables.mMenuState = eMENU_STATE.InititalAniamtion;
         GlobalVariables.mCurrentScene = eCURRENT_SCENE.Menu;
         ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.ShowPopUpAds, string.Empty, null, eACHIEVEMENTS_STATE.None, eADS_STATE.Menu);
-        EnableGameobject(_MenuPage.gameObject.GetComponent<Canvas>());
+        EnableCanvas(_MenuPage.gameObject.GetComponent<Canvas>());
 
         onSoundButtonCheck();
 
 
         // Sign-in label check runs at 3 s and first-launch sign-in at 4.5 s; checksignindelay
         // checks again 5 s later.
-        Invoke("runActionss", 4.5f);
+        Invoke("runActions", 4.5f);
         Invoke("checksignindelay", 3f);
     }
 
-    private void runActionss()
+    private void runActions()
     {
         // Automatic sign-in is attempted only on the first launch; the key stops it on later
         // launches.
@@ -238,12 +238,12 @@ public class MenuPageHandler : MonoBehaviour
 
 
     }
-    void EnableGameobject(Canvas _currentCanvas)
+    void EnableCanvas(Canvas _currentCanvas)
     {
         _currentCanvas.enabled = true;
     }
 
-    void DisableGameobject(Canvas _currentCanvas)
+    void DisableCanvas(Canvas _currentCanvas)
     {
         _currentCanvas.enabled = false;
     }
@@ -348,7 +348,7 @@ public class MenuPageHandler : MonoBehaviour
                 else if (_btnName == "Credits")
                 {
                     SoundController.Instance.OnButtonClick();
-                    // Locks input until OnCreditsShjow sets the state back to Settings.
+                    // Locks input until OnCreditsShow sets the state back to Settings.
                     GlobalVariables.mMenuState = eMENU_STATE.LevelSelection;
                     Invoke("OnCreditsButtonClick", 0.25f);
                 }
@@ -542,8 +542,8 @@ public class MenuPageHandler : MonoBehaviour
     /// </summary>
     void CallSettingsAfterDelay()
     {
-        EnableGameobject(_SettingsPage.gameObject.GetComponent<Canvas>());
-        DisableGameobject(_MenuPage.gameObject.GetComponent<Canvas>());
+        EnableCanvas(_SettingsPage.gameObject.GetComponent<Canvas>());
+        DisableCanvas(_MenuPage.gameObject.GetComponent<Canvas>());
 
         _state = eMENU_STATE.Settings;
         _cameraScr.ChangeCamera(1);
@@ -572,9 +572,9 @@ public class MenuPageHandler : MonoBehaviour
     /// </summary>
     void CallMenuAfterDelay()
     {
-        EnableGameobject(_MenuPage.gameObject.GetComponent<Canvas>());
-        DisableGameobject(_SettingsPage.gameObject.GetComponent<Canvas>());
-        DisableGameobject(_StorePage.gameObject.GetComponent<Canvas>());
+        EnableCanvas(_MenuPage.gameObject.GetComponent<Canvas>());
+        DisableCanvas(_SettingsPage.gameObject.GetComponent<Canvas>());
+        DisableCanvas(_StorePage.gameObject.GetComponent<Canvas>());
 
         _state = eMENU_STATE.Menu;
         _cameraScr.ChangeCamera(0);
@@ -586,12 +586,12 @@ public class MenuPageHandler : MonoBehaviour
         GlobalVariables.mMenuState = eMENU_STATE.LevelSelection;
         _MenuPage.ReverseAll();
 
-        Invoke("CallStoreAfterCDelay", 0.25f);
+        Invoke("CallStoreAfterDelay", 0.25f);
     }
-    void CallStoreAfterCDelay()
+    void CallStoreAfterDelay()
     {
-        EnableGameobject(_StorePage.gameObject.GetComponent<Canvas>());
-        DisableGameobject(_MenuPage.gameObject.GetComponent<Canvas>());
+        EnableCanvas(_StorePage.gameObject.GetComponent<Canvas>());
+        DisableCanvas(_MenuPage.gameObject.GetComponent<Canvas>());
 
         _state = eMENU_STATE.Store;
         _cameraScr.ChangeCamera(1);
@@ -684,7 +684,7 @@ public class MenuPageHandler : MonoBehaviour
         // Enabled flags change after the 0.5 s fades, so outgoing images stay enabled while they
         // fade.
         Invoke("ResetBasedOnCreditsVisibility", 0.5f);
-        OnCreditsShjow();
+        OnCreditsShow();
     }
 
     /// <summary>
@@ -706,7 +706,7 @@ public class MenuPageHandler : MonoBehaviour
         iTween.ScaleTo(_PromoButton.gameObject, iTween.Hash("x", 0.8f, "y", 0.8, "time", 0.5, "easetype", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong));
     }
 
-    void OnCreditsShjow()
+    void OnCreditsShow()
     {
         // Returns input to the settings page right away; the fades run while it is usable.
         GlobalVariables.mMenuState = eMENU_STATE.Settings;
@@ -787,37 +787,37 @@ public class MenuPageHandler : MonoBehaviour
         if (GameConfigs2015.CSignIn)
         {
             _GPGSSignInBtn.sprite = _GPGSSpr[1];
-            changeSigTxt2();
+            showSignOutTxt();
         }
         else
         {
             _GPGSSignInBtn.sprite = _GPGSSpr[0];
-            changeSigTxt1();
+            showSignInTxt();
         }
-        Invoke("CheckSingInTexture", 5);
+        Invoke("CheckSignInTexture", 5);
     }
     /// <summary>
     /// Forces the signed-out look whatever the current sign-in state is.
     /// </summary>
-    public void changeTexturese()
+    public void changeTextures()
     {
         Debug.Log("2 coming from gc----");
         _GPGSSignInBtn.sprite = _GPGSSpr[0];
-        changeSigTxt1();
+        showSignInTxt();
     }
 
-    public void CheckSingInTexture()
+    public void CheckSignInTexture()
     {
         Debug.Log("3  Again check " + PlayGameServices.isSignedIn());
         if (PlayGameServices.isSignedIn())
         {
             _GPGSSignInBtn.sprite = _GPGSSpr[1];
-            changeSigTxt2();
+            showSignOutTxt();
         }
         else
         {
             _GPGSSignInBtn.sprite = _GPGSSpr[0];
-            changeSigTxt1();
+            showSignInTxt();
         }
     }
 
@@ -833,13 +833,13 @@ public class MenuPageHandler : MonoBehaviour
     /// <summary>
     /// CurrentlangIndex must be between 0 and 11 or the array index throws.
     /// </summary>
-    public void changeSigTxt1()
+    public void showSignInTxt()
     {
-        signnTxt.text = signinn[languageSetup.CurrentlangIndex];
+        signnTxt.text = signInTexts[languageSetup.CurrentlangIndex];
     }
-    public void changeSigTxt2()
+    public void showSignOutTxt()
     {
-        signnTxt.text = signoutt[languageSetup.CurrentlangIndex];
+        signnTxt.text = signOutTexts[languageSetup.CurrentlangIndex];
     }
 
     /// <summary>
