@@ -24,7 +24,7 @@ public class FBLoginButton : MonoBehaviour
         return ArabicSupport.ArabicFixer.Fix(text);
     }
 
-    public void changeTextss()
+    public void changeTexts()
     {if (Facebook.Unity.FB.IsLoggedIn)
         {
             LoginText.text = FbDisConnect[languageSetup.CurrentlangIndex];
@@ -66,9 +66,9 @@ public class FBLoginButton : MonoBehaviour
 		}
 	}
 	
-	public void extClick(string aa="aa")
+	public void extClick(string action="aa")
 	{
-		if(aa=="shareOnly")
+		if(action=="shareOnly")
 		{
 			// IsShare stays true after this call, so later clicks also take the share path.
 			IsShare=true;
@@ -103,7 +103,7 @@ public class FBLoginButton : MonoBehaviour
             }
             if (ShowFriendsOnLoggedIn)
             {
-                FBMainMenu.ShoouldShowScores = true;
+                FBMainMenu.ShouldShowScores = true;
             }
             // LoginEvent is null when nothing is subscribed.
             if (LoginEvent != null)

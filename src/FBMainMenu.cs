@@ -13,7 +13,7 @@ public class FBMainMenu : MonoBehaviour
 	public static bool IsFBPopupOpened;
 	public static bool IsShareOnLoggedIn;
 	public static bool OpenPopupOnLoggedIn;
-	public static bool ShoouldShowScores;
+	public static bool ShouldShowScores;
 
 	public delegate void LoggedIn(bool isLoggedIn);
 	public static event LoggedIn LoggedInEvent;

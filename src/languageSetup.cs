@@ -65,6 +65,6 @@ public class languageSetup : MonoBehaviour
 			languageSetupEvent();
 		}
 		if (FBLoginButton.Obj != null)
-			FBLoginButton.Obj.changeTextss();
+			FBLoginButton.Obj.changeTexts();
 	}
 }
