@@ -23,7 +23,7 @@ public class GameConfigs2015 : MonoBehaviour
 	public delegate void FreeCashEvent();
 	public static event FreeCashEvent DownloadFreeCashGame;
 
-	public delegate void TesterEvent(bool iam);
+	public delegate void TesterEvent(bool isTester);
 	public static event TesterEvent TesterEventIm;
 
 	/// <summary>

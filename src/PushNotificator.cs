@@ -33,8 +33,8 @@ public class PushNotificator : MonoBehaviour {
 	public static string PushTag = string.Empty;
 	private static int wklyNotificationID;
 	
-	void imtester(bool iam) {
-		if (iam) {
+	void imtester(bool isTester) {
+		if (isTester) {
 			Debug.Log("I'm tester..");
 			setPushTag("testertimuz","1");
 		} else{
@@ -77,17 +77,15 @@ public class PushNotificator : MonoBehaviour {
 					// One character per train id, '1' meaning unlocked; by default only train 0
 					// is.
 					var trains = PlayerPrefs.GetString(GlobalVariables.sTrainsUnlockedString,"10000000000000000000");
-					var train2 = trains;
+					var updatedTrains = trains;
 					if (trainId >= 0 && trainId < trains.Length) {
 						// Remove then Insert replaces the one character at trainId and keeps the
 						// length: id 2 turns "1000…" into "1010…".
-						var train = trains.Remove(
-							trainId,1);
-						train2 = train.Insert(trainId,"1");
+						updatedTrains = trains.Remove(trainId,1).Insert(trainId,"1");
 					}
 				
 				// Out-of-range ids store the string unchanged.
-				PlayerPrefs.SetString(GlobalVariables.sTrainsUnlockedString, train2);
+				PlayerPrefs.SetString(GlobalVariables.sTrainsUnlockedString, updatedTrains);
 								
 								
 								string pData = PlayerPrefs.GetString(GlobalVariables.sTrainsUnlockedString);
@@ -102,8 +100,8 @@ public class PushNotificator : MonoBehaviour {
 		}
 	}
 	
-	public static void setPushTag(string keyyy,string valuee) {
-		OneSignal.SendTag(keyyy, valuee);
+	public static void setPushTag(string key,string value) {
+		OneSignal.SendTag(key, value);
 	}    
 	
 	
@@ -113,7 +111,7 @@ public class PushNotificator : MonoBehaviour {
 		
 		// Five reminders, 3 days (259200 seconds) apart: days 3, 6, 9, 12 and 15.
 		for (int i=1; i<6; i++) {
-		ShowwklylNotification(i*3*24*60*60);
+		ShowWeeklyNotification(i*3*24*60*60);
 		}
 	}
 
@@ -121,7 +119,7 @@ public class PushNotificator : MonoBehaviour {
 		Phone.CancelAllNotifications();
 	}
 	
-	public static void ShowwklylNotification(int seconds) {
+	public static void ShowWeeklyNotification(int seconds) {
 		
 		// The upper bound is exclusive, so rnd is always a valid index.
 		var rnd = UnityEngine.Random.Range(0,localNotifList.Length);
