@@ -31,7 +31,6 @@ public class AllLevelsData : MonoBehaviour {
     public static int themeNum;
 
     void loadXmlData() {
-        bool isError = false;
         if(System.IO.File.Exists(APP_PERSISTENT_PATH))
         {
             try
@@ -45,7 +44,6 @@ public class AllLevelsData : MonoBehaviour {
             }
             catch (System.Exception)
             {
-                isError=true;
                 readLocalData();
             }
          }

@@ -41,7 +41,7 @@ public class LoadingPage : MonoBehaviour
 	
 	private float targeTimer = 1;
 
-	string[] arbicfacts = new string[9] {
+	string[] arabicFacts = new string[9] {
 		Reversetxt("في موسكو، لقد تعلمت الكلاب الشاردة أن تذهب بانتظام من ضواحى \nالمدينة إلى المدينة. فهم يصلون إلى المدينة، ويبحثون عن الطعام في جميع \nالأنحاء، ثم يركبون القطار في المساء ليعودوا إلى ديارهم."),
 		Reversetxt("المدينة. فهم يصلون إلى المدينة، ويبحثون عن الطعام في جميع\n الأنحاء، ثم يركبون القطار في المساء ليعودوا إلى ديارهم.\0"),
 		Reversetxt("معظم أبواق القطارات تعتمد على نغمات موسيقية."),
@@ -71,7 +71,7 @@ public class LoadingPage : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Static because the arbicfacts field initializer calls it, and initializers cannot use
+	/// Static because the arabicFacts field initializer calls it, and initializers cannot use
 	/// instance members.
 	/// </summary>
 	static string Reversetxt(string s)
@@ -114,13 +114,13 @@ public class LoadingPage : MonoBehaviour
 			// Arabic text goes into allFacts[10], so allFacts needs at least 11 entries.
 			if(languageSetup.CurrentlangIndex == 11)
 			{
-				// Arabic facts cycle over arbicfacts[0..7].
+				// Arabic facts cycle over arabicFacts[0..7].
 				if(FactNum >= 8)
 				{
 					FactNum = 0;
 				}
 				allFacts[10].SetActive(true);
-				allFacts[10].GetComponent<Text>().text = arbicfacts[FactNum];
+				allFacts[10].GetComponent<Text>().text = arabicFacts[FactNum];
 			}
 			else
 			{
@@ -135,10 +135,10 @@ public class LoadingPage : MonoBehaviour
 	
 	void LoadNextScene()
 	{
-		StartCoroutine (loadLEvelTest());
+		StartCoroutine (loadNextSceneAsync());
 	}
 
-	IEnumerator loadLEvelTest()
+	IEnumerator loadNextSceneAsync()
 	{
 		// With no target scene the coroutine ends, _async stays null and the bar stays at 0.
 		if(GlobalVariables.sSceneToBeLoaded == string.Empty)

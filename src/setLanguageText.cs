@@ -63,7 +63,7 @@ public class setLanguageText : MonoBehaviour {
         if (isFB_Txt)
         {
             // These texts always use the object's name as their key.
-            txtAttribute = transform.gameObject.name;
+            txtAttribute = gameObject.name;
         }
 
         textFrmXml = languageSetup.langObj.getTxtFromXml(txtAttribute.ToLower());
@@ -88,7 +88,7 @@ public class setLanguageText : MonoBehaviour {
                       
             // Scales the size by length ratio: English 10 chars, translation 20, size 40 gives 20,
             // then 25 after the +5.
-            int autoFontSize = (int)((englishtextFrmXml.Length*txtFontSize) / textFrmXml.Length);
+            int autoFontSize = (englishtextFrmXml.Length*txtFontSize) / textFrmXml.Length;
             
 
             txtRef.fontSize = autoFontSize+5;
@@ -97,8 +97,7 @@ public class setLanguageText : MonoBehaviour {
         {
 
             // Languages above index 5 use a size one point smaller.
-            int smallFont = txtFontSize - 1;
-            txtRef.fontSize = smallFont;
+            txtRef.fontSize = txtFontSize - 1;
         }
 
         if (!textFrmXml.Equals(string.Empty))
